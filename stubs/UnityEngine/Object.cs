@@ -10,8 +10,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name = "";
         internal bool destroyed;
+
+        public virtual string name { get; set; } = "";
 
         // As in Unity, a destroyed object compares equal to null and converts to false.
         public static bool operator ==(Object a, Object b)
@@ -104,6 +105,8 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public Transform transform => gameObject.transform;
 
