@@ -23,7 +23,7 @@ public static class Host
         ["close"] = menu => menu.Close(),
         ["sound on"] = menu => menu.soundSlider.value = 1,
         ["sound off"] = menu => menu.soundSlider.value = 0,
-        ["removeads"] = menu => GameObject.Find("Remove Ads").GetComponent<Purchaser>().RemoveAds(),
+        ["removeads"] = menu => GameObject.Find("Remove Ads")?.GetComponent<Purchaser>().RemoveAds(),
         ["exit"] = menu => menu.Exit(),
     };
 

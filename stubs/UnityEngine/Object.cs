@@ -25,12 +25,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o != null;
 
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && this == null;
-
-        public override int GetHashCode() => base.GetHashCode();
-
-        public override string ToString() => name;
-
         public static T Instantiate<T>(T original) where T : Object => (T)PlayerLoop.Clone(original);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
