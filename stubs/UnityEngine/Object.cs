@@ -35,7 +35,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             T clone = Instantiate(original);
-            Transform t = clone is GameObject g ? g.transform : ((Component)(Object)clone).transform;
+            Transform t = PlayerLoop.ObjectOf(clone).transform;
             t.position = position;
             t.rotation = rotation;
             t.parent = parent;
