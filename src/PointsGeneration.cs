@@ -349,7 +349,7 @@ public class PointsGeneration : MonoBehaviour
 
                     currentDistanceInXAxis = xPosition;
 
-                    int randNumber = Random.Range(0, obstacles.Length - 1);
+                    int randNumber = Random.Range(0, obstacles.Length);
                     obstacleNumber[i - 1] = randNumber;
                     // The whole array is saved after every obstacle, so the last save holds every
                     // choice for a restart to read back by the same i - 1 index.

@@ -145,6 +145,10 @@ public class GameTests : EngineTest
         Assert.Null(spline.GetComponent<MeshFilter>());
         Host.Command("wait 0.5");
         Assert.True(spline.GetComponent<MeshFilter>().sharedMesh.vertices.Length > 100);
+
+        for (int level = 0; level < 5 && !PlayerPrefsX.GetIntArray("Obstacle Number").Contains(2); level++)
+            Host.Command("next");
+        Assert.Contains(2, PlayerPrefsX.GetIntArray("Obstacle Number"));
     }
 
     [Fact]
