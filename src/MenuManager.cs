@@ -17,6 +17,7 @@ public class MenuManager : MonoBehaviour
     void Start()
     {
         settings.SetActive(false);
+        soundSlider.value = PlayerPrefs.GetInt("Sound",1);
         if (PlayerPrefs.GetInt("Sound",1) == 1)
         {
             toggle.sprite = soundOn;

@@ -49,6 +49,9 @@ public class GameTests : EngineTest
         MenuManager menu = Find<MenuManager>("Menu");
         Assert.Same(menu.soundOff, menu.toggle.sprite);
         Assert.True(menu.audio.mute && !menu.audio.isPlaying);
+        Host.Command("wait 0.1");
+        Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+        Assert.True(menu.audio.mute);
     }
 
     [Fact]
