@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
                 checkGameOver = true;
             }
         }
-        if ((!gameCompleted) || (!gameOver))
+        if ((!gameCompleted) && (!gameOver))
         {
             float playerPosition = GameObject.FindGameObjectWithTag("Player").transform.position.z;
             float finishPosition = GameObject.Find("Points Generation").GetComponent<PointsGeneration>().finishLinePosition;

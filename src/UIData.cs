@@ -31,6 +31,7 @@ public class UIData : MonoBehaviour
 			//安卓获取方法 
 			AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			s_jo = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			UnityPlayer.Dispose();
 			
 			if(s_jo == null)
 			{

@@ -22,6 +22,10 @@ namespace UnityEngine
                 Debug.Log("[activity] purchase of " + args[0] + " not paid");
             }
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
