@@ -225,8 +225,7 @@ public class PointsGeneration : MonoBehaviour
             // The inspector count is scaled by the saved difficulty (1 if unset); for example 8
             // points at difficulty 2 become 16: a start at 0, obstacles at 1 to 13, the finish
             // line at 14 and the final point at 15.
-            int numberOfObstaclesToMultiply = (int)numberOfObstacles * PlayerPrefs.GetInt("Difficulty", 1);
-            numberOfObstacles = numberOfObstaclesToMultiply;
+            numberOfObstacles = numberOfObstacles * PlayerPrefs.GetInt("Difficulty", 1);
             PlayerPrefs.SetInt("NumberOfObstacles", numberOfObstacles);
             allObstacles = new Transform[numberOfObstacles];
             Vector3[] points = new Vector3[numberOfObstacles];

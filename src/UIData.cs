@@ -115,10 +115,10 @@ public class UIData : MonoBehaviour
 
 	public static bool isNewDay()
 	{
-		if (!PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString().ToString()))
+		if (!PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString()))
 		{
 			string days = PlayerPrefs.GetString("AllDay");
-			PlayerPrefs.SetString("AllDay",days+"/"+DateTime.Now.ToLongDateString().ToString());
+			PlayerPrefs.SetString("AllDay",days+"/"+DateTime.Now.ToLongDateString());
 			return true;
 		}
 		return false;

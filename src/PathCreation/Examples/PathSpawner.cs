@@ -15,10 +15,10 @@ namespace PathCreation.Examples {
 
 		void Start () {
 			foreach (Transform spawnPoint in spawnPoints) {
-				PathCreator newPath = Instantiate (pathPrefab, spawnPoint.position, spawnPoint.rotation) as PathCreator;
+				PathCreator newPath = Instantiate (pathPrefab, spawnPoint.position, spawnPoint.rotation);
 				// Only the path is parented to the spawn point; the follower stays at the scene
 				// root.
-				PathFollower newFollower = Instantiate (followerPrefab) as PathFollower;
+				PathFollower newFollower = Instantiate (followerPrefab);
 				newFollower.pathCreator = newPath;
 				newPath.transform.parent = spawnPoint;
 			}
