@@ -21,8 +21,7 @@ public class CoinInstantiate : MonoBehaviour
 
     public void InstantiateCoin()
     {
-         GameObject coinInstantiate;
-         coinInstantiate = Instantiate(coins, transform.position, transform.rotation);
+         GameObject coinInstantiate = Instantiate(coins, transform.position, transform.rotation);
          coinInstantiate.transform.position = path.path.GetPointAtDistance(200, EndOfPathInstruction.Stop);
     }
 }

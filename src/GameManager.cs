@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
         {
             float playerPosition = GameObject.FindGameObjectWithTag("Player").transform.position.z;
             float finishPosition = GameObject.Find("Points Generation").GetComponent<PointsGeneration>().finishLinePosition;
-            levelCompletionSlider.value = (playerPosition / GameObject.Find("Points Generation").GetComponent<PointsGeneration>().finishLinePosition) * 100;
+            levelCompletionSlider.value = (playerPosition / finishPosition) * 100;
         }
     }
 

@@ -64,18 +64,15 @@ public class PointsGeneration : MonoBehaviour
         // A value of 1 means rebuild the saved layout; any other value, including a missing key
         // read as 0, generates a new one.
         restartInt = PlayerPrefs.GetInt("Restart");
-        if (PlayerPrefs.GetInt("Restart") == 1)
+        if (restartInt == 1)
         {
             // The saved count was already multiplied by difficulty when stored, so it is used as
             // is; the inspector value only applies when no count was saved.
             numberOfObstacles = PlayerPrefs.GetInt("NumberOfObstacles", numberOfObstacles);
             allObstacles = new Transform[numberOfObstacles];
-            Vector3[] points = new Vector3[numberOfObstacles];
-            // The saved arrays replace the ones just allocated, so their lengths come from the
-            // fresh run that stored them with this same count.
-            points = PlayerPrefsX.GetVector3Array("Points");
-            int[] obstacleNumber = new int[numberOfObstacles-3];
-            obstacleNumber = PlayerPrefsX.GetIntArray("Obstacle Number");
+            // The saved arrays come from the fresh run that stored them with this same count.
+            Vector3[] points = PlayerPrefsX.GetVector3Array("Points");
+            int[] obstacleNumber = PlayerPrefsX.GetIntArray("Obstacle Number");
             // Each index picks its prefab by position: 0 is the start, the last is the final
             // point, the one before last is the finish line, and the rest are obstacles.
             for (int i = 0; i < numberOfObstacles; i++)
@@ -208,8 +205,7 @@ public class PointsGeneration : MonoBehaviour
                     if (isWhichSide == 1)
                     {
                         mul *= -1;
-                        GameObject newIsland =
-                            Instantiate(island,
+                        Instantiate(island,
                             new Vector3(
                             currentDistanceInXAxis + (distanceFromObstacles * mul),
                             10f,
@@ -382,8 +378,7 @@ public class PointsGeneration : MonoBehaviour
                     if (isWhichSide == 1)
                     {
                         mul *= -1;
-                        GameObject newIsland =
-                            Instantiate(island,
+                        Instantiate(island,
                             new Vector3(
                             currentDistanceInXAxis + (distanceFromObstacles * mul),
                             10f,

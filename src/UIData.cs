@@ -149,7 +149,6 @@ public class UIData : MonoBehaviour
 
 	public void buysuccess(string pid)
 	{
-		GameObject menu = GameObject.Find("Menu");
 		if (pid == "removeads")
 		{
 			PlayerPrefs.SetInt("showads", 1);
