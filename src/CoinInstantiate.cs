@@ -21,7 +21,7 @@ public class CoinInstantiate : MonoBehaviour
 
     public void InstantiateCoin()
     {
-         GameObject coinInstantiate = Instantiate(coins, transform.position, transform.rotation);
-         coinInstantiate.transform.position = path.path.GetPointAtDistance(200, EndOfPathInstruction.Stop);
+         GameObject coin = Instantiate(coins, transform.position, transform.rotation);
+         coin.transform.position = path.path.GetPointAtDistance(200, EndOfPathInstruction.Stop);
     }
 }

@@ -119,24 +119,24 @@ public class Enemy : MonoBehaviour
     public void RandomRotation()
     {
         horizontal = Random.Range(-1f, 1f);
-        float tempDistance = Random.Range(minSpeed, maxSpeed);
-        float speedDifference = tempDistance - previousSpeed;
+        float newSpeed = Random.Range(minSpeed, maxSpeed);
+        float speedDifference = newSpeed - previousSpeed;
         if (speedDifference < 15f && speedDifference > 0)
         {
-            tempDistance += 15;
-            speed = tempDistance;
-            previousSpeed = tempDistance;
+            newSpeed += 15;
+            speed = newSpeed;
+            previousSpeed = newSpeed;
         }
         else if (speedDifference > -15f && speedDifference < 0)
         {
-            tempDistance -= 15;
-            speed = tempDistance;
-            previousSpeed = tempDistance;
+            newSpeed -= 15;
+            speed = newSpeed;
+            previousSpeed = newSpeed;
         }
         else
         {
-            speed = tempDistance;
-            previousSpeed = tempDistance;
+            speed = newSpeed;
+            previousSpeed = newSpeed;
         }
         changeRotation = true;
     }

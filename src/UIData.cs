@@ -135,9 +135,9 @@ public class UIData : MonoBehaviour
 	{
 	}
 
-	public bool Probability(int id)
+	public bool Probability(int percent)
 	{
-		if (UnityEngine.Random.Range(1, 101) < id)
+		if (UnityEngine.Random.Range(1, 101) < percent)
 		{
 			return true;
 		}
